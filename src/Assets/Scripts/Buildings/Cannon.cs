@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace Buildings
+{
+    public class Cannon : MonoBehaviour
+    {
+    }
+}

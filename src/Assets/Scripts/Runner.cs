@@ -1,0 +1,27 @@
+using Tiles;
+using UnityEngine;
+
+public class Runner : MonoBehaviour
+{
+    private void Update()
+    {
+        transform.position += transform.up * Time.deltaTime * Speed;
+        CheckBounds();
+    }
+
+    private void CheckBounds()
+    {
+        var pos = transform.position;
+        var tileManager = Map.Instance;
+        var tileSizeHalf = tileManager.TileSize.x / 2;
+        if (pos.x - tileSizeHalf <= tileManager.LeftBound ||
+            pos.x + tileSizeHalf > tileManager.RightBound ||
+            pos.y - tileSizeHalf <= tileManager.LowerBound ||
+            pos.y + tileSizeHalf >= tileManager.UpperBound)
+        {
+            transform.rotation *= Quaternion.Euler(0, 0, 180);
+        }
+    }
+
+    public float Speed = 1.0f;
+}

@@ -1,0 +1,7 @@
+public enum TileType
+{
+    Empty,
+    Builder,
+    Tower,
+    BuilderUpgrades
+}
