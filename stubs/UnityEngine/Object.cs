@@ -145,7 +145,7 @@ namespace UnityEngine
             {
                 foreach (var field in components[i].GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
                 {
-                    if ((field.Attributes & (FieldAttributes.NotSerialized | FieldAttributes.InitOnly)) == 0)
+                    if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)))
                     {
                         field.SetValue(clone.components[i], clone.Copy(this, field.GetValue(components[i])));
                     }

@@ -16,6 +16,7 @@ namespace NPC
                     yield return new WaitForSeconds(wc.UnitCD);
                     wc.SpawnCount++;
                     wc.Remaining--;
+                    Player.PlayerController.Controller.UpdateTopBar();
                 }
             }
         }

@@ -24,8 +24,11 @@ namespace NPC
 
                 if (CurrentWave < Waves.Length)
                 {
+                    WavesManager.Manager.ChangeCurrentWave(Waves[CurrentWave]);
+                    Player.PlayerController.Controller.UpdateTopBar();
                     yield return (StartCoroutine(Waves[CurrentWave].Spawn()));
                     CurrentWave++;
+                    Player.PlayerController.Controller.UpdateTopBar();
                 }
                 else
                 {

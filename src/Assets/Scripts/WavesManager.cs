@@ -14,7 +14,10 @@ namespace NPC
         {
             var toDelete = CurrentWave;
             CurrentWave = wave;
-            Destroy(toDelete.gameObject);
+            if (toDelete)
+            {
+                Destroy(toDelete.gameObject);
+            }
         }
 
         public bool HasWaveInstance()
