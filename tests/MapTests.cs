@@ -21,4 +21,10 @@ public class MapTests
         Assert.Equal(38, map.PortalLinks[6]);
         Assert.Equal(6, map.PortalLinks[38]);
     }
+
+    [Fact]
+    public void MapInfoReadsEveryBuildingOfATile()
+    {
+        Assert.Equal(new[] { 2, 1 }, new MapInfo("two_buildings").Tiles.Single().Buildings);
+    }
 }
