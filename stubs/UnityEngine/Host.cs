@@ -222,7 +222,7 @@ namespace UnityEngine
         internal static IEnumerable<Collider2D> Colliders() => components.OfType<Collider2D>().Where(Live);
 
         // in the scene, active, and not destroyed or marked for it
-        internal static bool Live(Component component) => component.Alive && !component.go.doomed && !component.go.prefab && component.go.Active;
+        internal static bool Live(Component component) => component.Alive && !component.go.doomed && component.go.Active;
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {

@@ -61,7 +61,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
 
         internal bool Active => activeSelf && (transform.parent == null || transform.parent.gameObject.Active);
 
@@ -201,7 +200,7 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        internal override bool Alive => !destroyed && !go.destroyed;
+        internal override bool Alive => !go.destroyed;
 
         public T GetComponent<T>() => go.GetComponent<T>();
         public T[] GetComponentsInChildren<T>() => go.InChildren<T>().ToArray();

@@ -64,7 +64,7 @@ namespace UnityEngine
             }
 
             var file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-            return File.Exists(file) ? new TextAsset { name = path, bytes = File.ReadAllBytes(file) } : null;
+            return File.Exists(file) ? new TextAsset { bytes = File.ReadAllBytes(file) } : null;
         }
 
         public static T Load<T>(string path) where T : Object => Load(path) as T;
