@@ -33,6 +33,7 @@ public class JobTests
         var tiles = Map.Instance.Tiles;
         Assert.Equal(48, tiles.Count);
         Assert.Equal(new[] { tiles[19], tiles[17], tiles[26], tiles[10] }, new[] { tiles[18].Right, tiles[18].Left, tiles[18].Up, tiles[18].Down });
+        Assert.Equal(new Tile[] { null, null }, new[] { tiles[23].Right, tiles[24].Left });
         Assert.Equal(10f / 6, Play.On<Tower>(2, 2).transform.localScale.x, 3);
         Assert.All(new object[] { Play.On<Tower>(5, 2), Play.On<AmmoBuilder>(1, 3), Play.On<UpgradeBuilder>(3, 3), Play.On<Redirecter>(4, 4), Play.On<Obstacle>(7, 4), Play.On<Portal>(6, 0) }, Assert.NotNull);
         Assert.Contains("Background at (5.83, 4.17) screen (400, 300)", Play.Run("look"));
@@ -46,9 +47,11 @@ public class JobTests
         Assert.Empty(Play.All<Enemy>());
 
         Play.Run("wait 0.2");
-        var enemy = Assert.Single(Play.All<Enemy>()).transform.position;
+        var walker = Assert.Single(Play.All<Enemy>());
+        var enemy = walker.transform.position;
         Assert.Equal(10f / 6, enemy.y, 3);
         Assert.InRange(enemy.x, 0.05f, 0.2f);
+        Assert.Equal(enemy.x, walker.Path.TraveledDistance, 3);
 
         Play.Run("wait 19");
         Assert.Equal(2, PlayerController.Controller.Lives);
@@ -108,6 +111,7 @@ public class JobTests
         Assert.Equal(10, Play.On<Tower>(2, 2).Damage);
 
         var tower = Play.On<Tower>(5, 2);
+        tower.AttackSpeed = 2; // a shot every 2 s, so that a hit enemy lives to burn
         Play.Run("tap 350 350", "tap 300 550", "wait 5.1", "drag 350 350 550 250");
         Assert.IsType<FireUpgrade>(Assert.Single(tower.BulletUpgrades));
         var output = Play.Run("wait 5");
@@ -147,6 +151,12 @@ public class JobTests
 
         Play.Run("wait 7");
         Assert.True(runner.up.y > 0.9f);
+
+        // along the left column and the bottom row, inside the map
+        var starts = new[] { Game.At(0, 1), Game.At(1, 0) };
+        var runners = starts.Select((start, i) => UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/runner"), start, Quaternion.Euler(0, 0, i == 0 ? 0 : -90)).transform).ToArray();
+        Play.Run("wait 1");
+        Assert.All(runners.Zip(starts), moved => Assert.Equal(1, Vector3.Distance(moved.First.position, moved.Second), 3));
     }
 
     [Fact]
@@ -162,6 +172,8 @@ public class JobTests
         Assert.Equal(new[] { "3", "32", "2", "1", "3", "0" }, texts());
         Play.Run("wait 2");
         Assert.Equal(new[] { "3", "32", "2", "1", "6", "6" }, texts());
+        WavesManager.Manager.DecreaseEnemiesInWave();
+        Assert.Equal(5, WavesManager.Manager.RemainingEnemiesInWave());
     }
 
     [Fact]

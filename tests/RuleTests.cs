@@ -1,5 +1,6 @@
 using System.Linq;
 using Buildings;
+using Buildings.Upgrades.BulletUpgrades;
 using NPC;
 using Tiles;
 using UI;
@@ -70,5 +71,31 @@ public class RuleTests
         far.Path.TraveledDistance = 5;
         Play.Run("wait 0.02");
         Assert.True(Play.On<Tower>(2, 2).transform.up.x < 0);
+    }
+
+    [Fact]
+    public void AnElementActsOncePerDurationOnEachEnemyItWasGivenToAndOnceOnThoseInRangeNow()
+    {
+        Play.StartGame();
+        var prefab = WavesManager.Manager.Spawner.Waves[0].waveComps[0].EnemyType;
+        var enemies = Enumerable.Range(0, 3).Select(i => Object.Instantiate(prefab, Vector3.forward, Quaternion.identity)).ToArray();
+        Play.Run("wait 0.02");
+        enemies[0].transform.position = enemies[1].transform.position = Game.At(0, 5);
+        enemies[2].transform.position = Game.At(7, 5);
+        // 0 and 1 stand together, 2 apart; fire with range 1 is given to 0 twice and to 2 once
+        System.Func<int[]> health = () => enemies.Select(enemy => (int)System.Math.Round(enemy.Health * 100)).ToArray();
+
+        var fire = Resources.Load<GameObject>("Prefabs/fire_upgrade").GetComponent<BulletUpgrade>().Element;
+        fire.Range = 1;
+        enemies[0].TakeEffect(fire);
+        enemies[0].TakeEffect(fire);
+        enemies[2].TakeEffect(fire);
+        fire.Range = 0;
+        Play.Run("wait 1.02");
+        Assert.Equal(new[] { 899, 899, 899 }, health());
+
+        enemies[1].transform.position = Game.At(3, 5);
+        Play.Run("wait 1.04");
+        Assert.Equal(new[] { 798, 899, 798 }, health());
     }
 }

@@ -26,12 +26,13 @@ namespace UnityEngine
         public override bool Equals(object other) => ReferenceEquals(this, other);
         public override int GetHashCode() => base.GetHashCode();
 
-        // marks now; the object is removed at the end of the frame
+        // marks now, with its children; the object is removed at the end of the frame
         public static void Destroy(Object obj)
         {
             if (obj is GameObject gameObject)
             {
                 gameObject.doomed = true;
+                gameObject.transform.children.ForEach(child => Destroy(child.gameObject));
             }
         }
 
@@ -43,6 +44,14 @@ namespace UnityEngine
                 : original is Transform ? clone.transform
                 : clone.components[source.components.IndexOf((Component)(Object)original)];
             return (T)result;
+        }
+
+        // a clone at the parent's place, as its child
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            var clone = Instantiate(original, parent.position, parent.rotation);
+            (clone as GameObject ?? ((Component)(Object)clone).gameObject).transform.parent = parent;
+            return clone;
         }
     }
 
@@ -230,7 +239,7 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
         public Vector3 up => rotation.Rotate(new Vector3(0, 1, 0));
 
-        // the host's UI children
+        // the host's UI children, and a script's clones made as children
         public Transform parent
         {
             get => _parent;

@@ -14,10 +14,11 @@ public class Runner : MonoBehaviour
         var pos = transform.position;
         var tileManager = Map.Instance;
         var tileSizeHalf = tileManager.TileSize.x / 2;
-        if (pos.x - tileSizeHalf <= tileManager.LeftBound ||
+        var tileHeightHalf = tileManager.TileSize.y / 2;
+        if (pos.x - tileSizeHalf < tileManager.LeftBound ||
             pos.x + tileSizeHalf > tileManager.RightBound ||
-            pos.y - tileSizeHalf <= tileManager.LowerBound ||
-            pos.y + tileSizeHalf >= tileManager.UpperBound)
+            pos.y - tileHeightHalf < tileManager.LowerBound ||
+            pos.y + tileHeightHalf > tileManager.UpperBound)
         {
             transform.rotation *= Quaternion.Euler(0, 0, 180);
         }

@@ -68,7 +68,7 @@ namespace NPC
         {
             if (HasWaveInstance())
             {
-                CurrentWave.waveComps.Select(x => x.Remaining -= 1);
+                System.Array.ForEach(CurrentWave.waveComps, x => x.Remaining -= 1);
             }
         }
 

@@ -9,6 +9,11 @@ namespace InputControllers
 
         public bool GetMainKey()
         {
+            if (Input.touchCount == 0)
+            {
+                return _isTouching;
+            }
+
             var touch = Input.GetTouch(0);
 
             if (touch.phase == TouchPhase.Began)
@@ -26,12 +31,12 @@ namespace InputControllers
 
         public bool GetMainKeyDown()
         {
-            return Input.GetTouch(0).phase == TouchPhase.Began;
+            return Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began;
         }
 
         public bool GetMainKeyUp()
         {
-            return Input.GetTouch(0).phase == TouchPhase.Ended;
+            return Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Ended;
         }
 
         public Vector3 GetPosition()

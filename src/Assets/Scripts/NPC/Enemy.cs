@@ -39,7 +39,11 @@ namespace NPC
 
         public override void TakeEffect(Element element)
         {
-            _effects.Add(element);
+            // the enemy keeps its own copy of the element, whose timers are its own; a repeat hit adds none
+            if (!_effects.Exists(effect => effect.GetType() == element.GetType()))
+            {
+                _effects.Add(Instantiate(element, transform));
+            }
         }
 
         public void GetFireEffect(float damage, float duration)

@@ -54,7 +54,7 @@ namespace NPC
                 }
             }
 
-            TraveledDistance += (transform.position - _previousPosition).sqrMagnitude;
+            TraveledDistance += (transform.position - _previousPosition).magnitude;
         }
     }
 }

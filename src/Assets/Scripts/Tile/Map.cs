@@ -93,9 +93,9 @@ namespace Tiles
         {
             foreach (var tile in Tiles.Values)
             {
-                tile.Right = Tiles.TryGetOrNull(tile.Id + 1);
+                tile.Right = (tile.Id + 1) % _mapInfo.GridWidth == 0 ? null : Tiles.TryGetOrNull(tile.Id + 1);
                 tile.Down = Tiles.TryGetOrNull(tile.Id - _mapInfo.GridWidth);
-                tile.Left = Tiles.TryGetOrNull(tile.Id - 1);
+                tile.Left = tile.Id % _mapInfo.GridWidth == 0 ? null : Tiles.TryGetOrNull(tile.Id - 1);
                 tile.Up = Tiles.TryGetOrNull(tile.Id + _mapInfo.GridWidth);
             }
         }

@@ -28,21 +28,22 @@ namespace Buildings.Upgrades.BulletUpgrades
 
         public void ApplyEffect(Attackable attackable)
         {
-            if (TimeActive - TimeLastEffect >= 0)
+            TimeActive += Time.deltaTime;
+            if (TimeActive - TimeLastEffect >= Duration)
             {
                 TimeLastEffect = TimeActive;
                 SpecialEffect(attackable);
 
                 if (Range > 0f)
                 {
-                    _enemiesEffected ??= GetAttackablesInRange(attackable);
+                    _enemiesEffected = GetAttackablesInRange(attackable);
                 }
 
                 if (_enemiesEffected != null)
                 {
                     foreach (var enemy in _enemiesEffected)
                     {
-                        if (enemy)
+                        if (enemy && enemy != attackable)
                         {
                             SpecialEffect(enemy);
                         }
