@@ -55,10 +55,10 @@ namespace InputControllers
                 var previousPositionTouch1 = touch1.position - touch1.deltaPosition;
                 var previousPositionTouch2 = touch2.position - touch2.deltaPosition;
 
-                var previousMagnitude = (touch1.position - touch2.position).magnitude;
-                var currentMagnitude = (previousPositionTouch1 - previousPositionTouch2).magnitude;
+                var currentMagnitude = (touch1.position - touch2.position).magnitude;
+                var previousMagnitude = (previousPositionTouch1 - previousPositionTouch2).magnitude;
 
-                return (currentMagnitude - previousMagnitude) * _zoomCorrectionFactor;
+                return (previousMagnitude - currentMagnitude) * _zoomCorrectionFactor;
             }
 
             return 0;
