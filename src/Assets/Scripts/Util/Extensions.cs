@@ -30,7 +30,7 @@ namespace Util
         /// <summary>
         /// Calculates the distance between two positions squared
         /// </summary>
-        public static float DistanceSqrt(this Transform a, Transform b)
+        public static float DistanceSqr(this Transform a, Transform b)
         {
             return (a.position - b.position).sqrMagnitude;
         }
