@@ -64,11 +64,11 @@ namespace Tiles
             var portals = portalRow.Split(',');
             foreach (var portal in portals)
             {
-                var hash = Convert.ToInt32(portal, 16);
-                var hash1 = hash >> 8;
-                var hash2 = hash & 0xff;
-                portalLinks.Add(hash1, hash2);
-                portalLinks.Add(hash2, hash1);
+                var link = Convert.ToInt32(portal, 16);
+                var firstTileId = link >> 8;
+                var secondTileId = link & 0xff;
+                portalLinks.Add(firstTileId, secondTileId);
+                portalLinks.Add(secondTileId, firstTileId);
             }
             return portalLinks;
         }
