@@ -35,8 +35,7 @@ namespace Tiles
                     var prefab =
                         Resources.Load(FilePath.GetPrefabPath(_mapInfo.TilePrefabNames[_mapInfo.Tiles[tileIndex].Id]));
                     var position = new Vector3(x*_tileWidth, y*_tileHeight, 0);
-                    var rotation = Quaternion.identity;
-                    var instantiatedTile = Instantiate(prefab, position, rotation) as GameObject;
+                    var instantiatedTile = Instantiate(prefab, position, Quaternion.identity) as GameObject;
                     if (instantiatedTile == null)
                         throw new Exception("Error while instanstiating prefab:" + prefab.name);
 
