@@ -13,10 +13,10 @@ public class Runner : MonoBehaviour
     {
         var pos = transform.position;
         var tileManager = Map.Instance;
-        var tileSizeHalf = tileManager.TileSize.x / 2;
+        var tileWidthHalf = tileManager.TileSize.x / 2;
         var tileHeightHalf = tileManager.TileSize.y / 2;
-        if (pos.x - tileSizeHalf < tileManager.LeftBound ||
-            pos.x + tileSizeHalf > tileManager.RightBound ||
+        if (pos.x - tileWidthHalf < tileManager.LeftBound ||
+            pos.x + tileWidthHalf > tileManager.RightBound ||
             pos.y - tileHeightHalf < tileManager.LowerBound ||
             pos.y + tileHeightHalf > tileManager.UpperBound)
         {
