@@ -38,7 +38,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var source = original as GameObject ?? ((Component)(Object)original).gameObject;
+            var source = GameObjectOf(original);
             var clone = source.Clone(position, rotation);
             Object result = original is GameObject ? clone
                 : original is Transform ? clone.transform
@@ -50,9 +50,11 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             var clone = Instantiate(original, parent.position, parent.rotation);
-            (clone as GameObject ?? ((Component)(Object)clone).gameObject).transform.parent = parent;
+            GameObjectOf(clone).transform.parent = parent;
             return clone;
         }
+
+        private static GameObject GameObjectOf(Object obj) => obj as GameObject ?? ((Component)obj).gameObject;
     }
 
     public sealed class GameObject : Object
